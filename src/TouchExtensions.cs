@@ -1,0 +1,18 @@
+using UnityEngine; 
+
+/// <summary>
+/// Helpers for testing whether a touch has stopped.
+/// </summary>
+public static class TouchExtensions
+{
+    public static bool IsFinishedOr(this Touch touch)
+    {
+        // True for Ended or Canceled.
+        return touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended;
+    }
+        public static bool IsFinishedAnd(this Touch touch)
+    {
+        // A touch has exactly one phase, so this is always false.
+        return touch.phase == TouchPhase.Canceled && touch.phase == TouchPhase.Ended;
+    }
+}
