@@ -4,13 +4,13 @@ public class BlockController : MonoBehaviour
 {
     private GameObject m_chicken;
     private ChickenController m_chickenController;
-    private Transform m_spawn;
+    private Vector3 m_spawn;
 
     private void Awake()
     {
         m_chicken = GameObject.FindGameObjectWithTag("Player");
         if (m_chicken) m_chickenController = m_chicken.GetComponent<ChickenController>();
-        m_spawn = GetComponent<Transform>();
+        m_spawn = transform.position;
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public class BlockController : MonoBehaviour
         {
             if (other.tag == "Block" || other.tag == "Ground")
             {
-                transform.position = m_spawn.position;
+                transform.position = m_spawn;
             }
         }
     }

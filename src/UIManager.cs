@@ -108,7 +108,7 @@ public class UIManager : MonoBehaviour
     public void BeginNewGame()
     {
         // Only the state changes here; no panel is switched.
-        gameManager._instance.CurrentGameState = gameManager.CurrentGameStateEnum.GameOverState;
+        gameManager._instance.CurrentGameState = gameManager.CurrentGameStateEnum.GameplayState;
         
 
     }
