@@ -166,6 +166,7 @@ public static class Scenes
         LoadManager load = Add<LoadManager>("LoadManager");
         load.gameObject.AddComponent<LoadingDoNotDestroy>();
         load.LoadingScreen = Obj("LoadingScreen", load.gameObject);
+        load.LoadingScreen.SetActive(false);
     }
 
     static void Level()

@@ -10,15 +10,29 @@ public abstract class EngineTest : IDisposable
 {
     protected readonly string m_prefs = Path.GetTempFileName();
 
+    protected EngineTest()
+    {
+        EngineLoop.Reset();
+        PlayerPrefs.FilePath = m_prefs;
+    }
+
+    // Prefs saved before this are what the scene starts with.
     protected void Open(string scene)
     {
-        File.Delete(m_prefs);
         Scenes.Start(m_prefs, scene);
+    }
+
+    protected static void Save(string key, string value)
+    {
+        PlayerPrefs.SetString(key, value);
+        PlayerPrefs.Save();
     }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     protected static GameObject Named(string name) => GameObject.Find(name);
+
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
     public void Dispose()
     {
