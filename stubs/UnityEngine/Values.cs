@@ -179,7 +179,7 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> s_layers = new List<string>();
+        static readonly List<string> s_layers = new List<string> { "Default" };
 
         // Each layer name gets one number.
         public static int NameToLayer(string layerName)
