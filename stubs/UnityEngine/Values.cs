@@ -102,7 +102,6 @@ namespace UnityEngine
     {
         static readonly System.Random s_random = new System.Random();
 
-        // Both ends included.
         public static float Range(float min, float max) => min + (float)s_random.NextDouble() * (max - min);
     }
 
