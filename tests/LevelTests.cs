@@ -222,11 +222,6 @@ public class LevelTests : EngineTest
         Assert.Equal(new Vector3(16, 2, 0), obstacle.transform.position);
     }
 
-    void ReachTheExit()
-    {
-        Touch("Exit");
-    }
-
     GameObject[] EndBadges() => new[] { Named("LevelCompleteBadge"), Named("AllChicksBadge"), Named("FlawlessBadge") };
 
     [Fact]
@@ -234,7 +229,7 @@ public class LevelTests : EngineTest
     {
         OpenLevel();
         Touch("Chick");
-        ReachTheExit();
+        Touch("Exit");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Named("LevelUI"));
         Assert.True(Named("LevelEndUI"));
@@ -242,7 +237,7 @@ public class LevelTests : EngineTest
         OpenLevel();
         Touch("Spikes");
         Scenes.Run(60);
-        ReachTheExit();
+        Touch("Exit");
         GameObject[] badges = EndBadges();
         Assert.NotNull(badges[0]);
         Assert.Null(badges[1]);
@@ -256,7 +251,7 @@ public class LevelTests : EngineTest
         OpenLevel();
         Touch("Spikes");
         Scenes.Run(60);
-        ReachTheExit();
+        Touch("Exit");
         Find<LevelUI>().ChangeLevels();
         Scenes.Run(1);
         Assert.Equal("Lv2_Alpha", Scene);
@@ -264,7 +259,7 @@ public class LevelTests : EngineTest
         Assert.Equal("True", PlayerPrefs.GetString("lvl1_ChicksCollected"));
         Assert.Equal("False", PlayerPrefs.GetString("lvl1_NoDeaths"));
         OpenLevel("Lv4_Alpha");
-        ReachTheExit();
+        Touch("Exit");
         Find<LevelUI>().ChangeLevels();
         Scenes.Run(1);
         Assert.Equal("MainMenu", Scene);
@@ -279,7 +274,7 @@ public class LevelTests : EngineTest
         {
             System.IO.File.WriteAllText(m_prefs, "");
             OpenLevel("Lv3_Alpha");
-            ReachTheExit();
+            Touch("Exit");
             typeof(LevelUI).GetMethod(button).Invoke(Find<LevelUI>(), null);
             Assert.Equal(1f, Time.timeScale);
             Scenes.Run(1);
@@ -288,7 +283,7 @@ public class LevelTests : EngineTest
         }
         System.IO.File.WriteAllText(m_prefs, "");
         OpenLevel();
-        ReachTheExit();
+        Touch("Exit");
         Find<LevelUI>().BackToMenuNoSave();
         Scenes.Run(1);
         Assert.Equal("MainMenu", Scene);

@@ -124,11 +124,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
         public override string name
         {
@@ -137,8 +133,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
         // Depth first, this object included.
         public T GetComponentInChildren<T>()
