@@ -225,19 +225,19 @@ public static class Scenes
         Add<Collider2D>("Chick", null, "collectable", 4, 1);
         Add<Collider2D>("Checkpoint", null, "Untagged", 6, 1).gameObject.AddComponent<Checkpoint>();
         Add<Collider2D>("Spikes", null, "Hazard", 8, 1);
-        // A block with its highlight as third child.
+        // A block with its highlight, hidden until grab or push, as third child.
         BlockController block = Add<BlockController>("Block", chicken.m_boxList, "Block", 1.5f, 1);
         block.gameObject.AddComponent<Rigidbody2D>();
         block.gameObject.AddComponent<Collider2D>();
         Obj("Sprite", block.gameObject, "Untagged", 1.5f, 1);
         Obj("Shadow", block.gameObject, "Untagged", 1.5f, 1);
-        Obj("Highlight", block.gameObject, "Untagged", 1.5f, 1);
-        // A robot and the head that the chicken stomps.
+        Obj("Highlight", block.gameObject, "Untagged", 1.5f, 1).SetActive(false);
+        // A robot and, above its body, the head that the chicken stomps.
         EnemyMovement robot = Add<EnemyMovement>("Robot", null, "Enemy", 12, 1);
         robot.m_speed = 2;
         robot.gameObject.AddComponent<Rigidbody2D>();
         robot.gameObject.AddComponent<Collider2D>();
-        EnemyDeathController head = Add<EnemyDeathController>("RobotHead", robot.gameObject, "Untagged", 12, 1);
+        EnemyDeathController head = Add<EnemyDeathController>("RobotHead", robot.gameObject, "Untagged", 12, 1.5f);
         head.gameObject.AddComponent<Collider2D>();
         head.m_death = head.gameObject.AddComponent<AudioSource>();
         MovingObstacleScript obstacle = Add<MovingObstacleScript>("MovingObstacle", null, "MovingObstacle", 16, 2);

@@ -105,7 +105,10 @@ public class ChickenController : MonoBehaviour
                 //Do for every enemy that we saved the respawn location for
                 foreach (GameObject bot in m_enemies)
                 {
-                    bot.GetComponentInChildren<EnemyDeathController>().Respawn();
+                    if (bot != null)
+                    {
+                        bot.GetComponentInChildren<EnemyDeathController>(true).Respawn();
+                    }
                 }
 
                 //Same as enemies but for platforms

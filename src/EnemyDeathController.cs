@@ -12,7 +12,7 @@ public class EnemyDeathController : MonoBehaviour
     void Start()
     {
         m_parentRobotRB = GetComponentInParent<Rigidbody2D>();
-        m_spawnLocation = (Vector2)GetComponentInParent<Transform>().position;
+        m_spawnLocation = (Vector2)transform.parent.position;
     }
 
     public void Respawn()

@@ -114,6 +114,7 @@ public class LevelTests : EngineTest
         GameObject block = Named("Block");
         GameObject highlight = block.transform.GetChild(2).gameObject;
         LineRenderer line = laser.GetComponent<LineRenderer>();
+        Assert.False(highlight.activeSelf);
         Input.Press(KeyCode.Space);
         Scenes.Run(1);
         Assert.Same(block, laser.m_currentBlock);
@@ -217,7 +218,9 @@ public class LevelTests : EngineTest
         Assert.Equal(new Vector3(6, 1, 0), m_chicken.transform.position);
         Assert.False(m_animator.GetBool("isDead"));
         Assert.True(robot.activeSelf);
+        // The body at its own spawn, not its head's.
         Assert.InRange(robot.transform.position.x, 11.95f, 12f);
+        Assert.Equal(1f, robot.transform.position.y);
         Assert.True(robot.GetComponent<Collider2D>().enabled && Named("RobotHead").GetComponent<Collider2D>().enabled);
         Assert.Equal(new Vector3(16, 2, 0), obstacle.transform.position);
     }

@@ -28,6 +28,11 @@ public class WorldTests : EngineTest
         Scenes.Contact(robot, Named("Spikes"), "OnCollisionEnter2D");
         Scenes.Run(1);
         Assert.False(robot);
+        // The chicken's next respawn passes over the destroyed robot.
+        Animator animator = Find<Animator>();
+        Scenes.Contact(Named("Chicken"), Named("Spikes"), "OnCollisionEnter2D");
+        Scenes.Run(60);
+        Assert.False(animator.GetBool("isDead"));
     }
 
     [Fact]
@@ -48,7 +53,7 @@ public class WorldTests : EngineTest
         head.Respawn();
         Assert.True(robot.activeSelf);
         Assert.True(robot.GetComponent<Collider2D>().enabled && head.GetComponent<Collider2D>().enabled);
-        Assert.Equal(12f, robot.transform.position.x);
+        Assert.Equal(new Vector3(12, 1, 0), robot.transform.position);
         // RobotDeath: a Hazard trigger loads GameOver, nothing else does.
         RobotDeath death = Make<RobotDeath>("Robot2");
         Scenes.Contact(death.gameObject, Named("Block"), "OnTriggerEnter2D");

@@ -90,7 +90,7 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => m_components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -134,8 +134,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        // Depth first, this object included.
-        public T GetComponentInChildren<T>()
+        // Depth first: this object always, then its children that are active in the hierarchy unless includeInactive.
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             T found = GetComponent<T>();
             foreach (Transform child in transform.m_children)
@@ -144,7 +144,10 @@ namespace UnityEngine
                 {
                     break;
                 }
-                found = child.GetComponentInChildren<T>();
+                if (includeInactive || child.gameObject.activeInHierarchy)
+                {
+                    found = child.GetComponentInChildren<T>(includeInactive);
+                }
             }
             return found;
         }
