@@ -30,7 +30,7 @@ public static class Program
         Input.SetAxis("Horizontal", 0);
         Console.WriteLine($"run right: velocity {body.velocity}, facing {chicken.transform.localScale.x}");
         Input.Press(KeyCode.UpArrow);
-        Scenes.Run(1);
+        Scenes.Run(2);
         Console.WriteLine($"jump: velocity {body.velocity}");
 
         Touch(chicken, "Chick", "OnCollisionEnter2D");

@@ -78,6 +78,7 @@ public class CameraController : MonoBehaviour
         m_CameraXOffest = toXOffset;
         m_CameraYOffest = toYOffset;
         m_CameraOrthophagicSize = toOrthophagicSize;
+        newBackgroundScale = new Vector3(m_CameraOrthophagicSize / OrthoSizeToBackgroundRatio, m_CameraOrthophagicSize / OrthoSizeToBackgroundRatio, m_CameraOrthophagicSize / OrthoSizeToBackgroundRatio);
         GetComponent<Camera>().orthographicSize = m_CameraOrthophagicSize;
     }
 

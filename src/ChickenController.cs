@@ -93,10 +93,33 @@ public class ChickenController : MonoBehaviour
             m_levelUI.SetChicksInLevel(m_numChickensInLevel);
         }
 
+        // Key presses and releases last one frame, and a frame may have no fixed step, so they are
+        // read here while alive.
+        if (!m_isDead) {
+            // Space bar is the box manipulation
+            if (Input.GetKeyDown(KeyCode.Space)) {
+                m_grab = true;
+            }
+            if (Input.GetKeyUp(KeyCode.Space)) {
+                m_grab = false;
+            }
+            // "f" is the box pushing
+            if (Input.GetKeyDown(KeyCode.F)) {
+                m_push = true;
+            }
+            if (Input.GetKeyUp(KeyCode.F)) {
+                m_push = false;
+            }
+            // If the up arrow is pressed then call the jump function
+            if (Input.GetKeyDown(KeyCode.UpArrow)) {
+                // Jump only records the request; FixedUpdate performs it.
+                Jump();
+            }
+        }
+
         //THIS BLOCK IS HANDLING THE RESPAWN OF THE PLAYER AND OTHER OBJECTS FOR ENEMIES ONLY
         if (m_isDead)
         {
-            m_levelUI.AddChickenDeaths();
             // Respawn waits about one second. Enemies and platforms reset first, then the platform
             // link is cleared before the chicken is moved.
             if (m_timeTilRespawn <= 0f)
@@ -160,21 +183,6 @@ public class ChickenController : MonoBehaviour
     }
 
     private void HandleMechanics() {
-        // Space bar is the box manipulation
-        if (Input.GetKeyDown(KeyCode.Space)) {
-            m_grab = true;
-        }
-        if (Input.GetKeyUp(KeyCode.Space)) {
-            m_grab = false;
-        }
-        // "f" is the box pushing
-        if (Input.GetKeyDown(KeyCode.F)) {
-            m_push = true;
-        }
-        if (Input.GetKeyUp(KeyCode.F)) {
-            m_push = false;
-        }
-
         // Running check for if the player is grounded. 
         // Physics2D is for 2D physics, not the scenario in 3D 
         // Checking for whether the groudTriggerCenter is colliding with the ground, done by using linecast
@@ -191,12 +199,6 @@ public class ChickenController : MonoBehaviour
             m_grounded = false;
 
             StateMachine.SetBool("isJumping", true);
-        }
-
-        // If the up arrow is pressed then call the jump function
-        if (Input.GetKeyDown(KeyCode.UpArrow)) {
-            // Jump only records the request; FixedUpdate performs it.
-            Jump();
         }
 
 
@@ -327,6 +329,7 @@ public class ChickenController : MonoBehaviour
                 m_dead.pitch = Random.Range(1f, 3f);
                 m_dead.Play();
                 m_isDead = true;
+                m_levelUI.AddChickenDeaths();
                 StateMachine.SetBool("isDead", true);
             }
             else if (other.gameObject.tag == "MovingObstacle")
@@ -335,6 +338,7 @@ public class ChickenController : MonoBehaviour
                 m_currMovingPlatform = other.gameObject.transform;
                 m_currPlayerParent = transform;
                 transform.SetParent(m_currMovingPlatform);
+                lastPosition = m_currMovingPlatform.position;
 
             }
             else
@@ -369,8 +373,8 @@ public class ChickenController : MonoBehaviour
         if (other.gameObject.tag == "MovingObstacle")
         {
             m_currMovingPlatform = null;
-            // Detaching restores world movement, and adding platformVelocity carries some platform
-            // momentum into leaving it.
+            // Detaching restores world movement, and adding platformVelocity carries the platform's
+            // speed into leaving it.
             transform.parent = null;
             m_currPlayerParent = null;
             GetComponent<Rigidbody2D>().velocity += platformVelocity;
@@ -382,12 +386,12 @@ public class ChickenController : MonoBehaviour
     {
         if (other.gameObject.tag == "MovingObstacle")
         {
+            // The platform's movement since the last step, per second.
+            platformVelocity = (other.gameObject.transform.position - lastPosition) / Time.deltaTime;
+            platformMoveSpeed = platformVelocity.magnitude;
             lastPosition = other.gameObject.transform.position;
-            platformVelocity = transform.position - lastPosition;
-            platformMoveSpeed = platformVelocity.magnitude / Time.deltaTime;
-            lastPosition = transform.position;
         }
-        else
+        else if (transform.parent == null)
         {
             lastPosition = Vector3.zero;
         }

@@ -51,8 +51,9 @@ public class LoadManager : MonoBehaviour
 
         // Wait until the asynchronous scene fully loads
         asyncLoad.allowSceneActivation = false;
-        // Yielding a bool waits a single frame; it does not wait for progress to pass 0.9.
-        yield return asyncLoad.progress > .9f;
+        // Progress stops at 0.9 while activation is held back.
+        while (asyncLoad.progress < .9f)
+            yield return null;
 
         StartCoroutine(loaded(asyncLoad, HideLoadingTime,waitForTime));
     }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves each background by the camera's horizontal movement times its own factor, so farther
-/// layers seem to move at a different rate.
+/// Moves each background against the camera's horizontal movement times its own factor, so layers
+/// behind (z > 0) follow the camera and seem far, and layers in front (z < 0) seem near.
 /// </summary>
 public class Parallaxing : MonoBehaviour
 {
@@ -49,7 +49,7 @@ public class Parallaxing : MonoBehaviour
             float parallax = (previousCamPos.x - cam.position.x) * parallaxScales[i];
 
             //The "x" position for a background to have.
-            float backgroundTargetPosX = backgrounds[i].position.x - parallax;
+            float backgroundTargetPosX = backgrounds[i].position.x + parallax;
 
             //Take target (destination) background position and fill in new values for the current background.
             Vector3 backgroundTargetPos = new Vector3(backgroundTargetPosX, backgrounds[i].position.y, backgrounds[i].position.z);

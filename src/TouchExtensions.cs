@@ -12,7 +12,7 @@ public static class TouchExtensions
     }
         public static bool IsFinishedAnd(this Touch touch)
     {
-        // A touch has exactly one phase, so this is always false.
-        return touch.phase == TouchPhase.Canceled && touch.phase == TouchPhase.Ended;
+        // True for Ended or Canceled.
+        return touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended;
     }
 }

@@ -52,9 +52,7 @@ public class setCameraPropertiesOnZoneEnter : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D other)
     {
-        // An exit while the camera is still easing in is ignored, so the camera can stay at this
-        // zone's settings after the player has left.
-        if(other.gameObject.tag == "Player" && !Cam.isLerping)
+        if(other.gameObject.tag == "Player")
         {
             // The return takes half the entry duration; with the default 5 s that is 2.5 s.
             Cam.LerpCameraProperties(IntialXOffset, InitialYOffset, InitalOrthaphagizSize, CameraSmoothDuration / 2.0f);

@@ -67,8 +67,10 @@ public class LevelTests : EngineTest
         OpenLevel();
         Assert.True(m_chicken.m_grounded);
         Assert.False(m_animator.GetBool("isJumping"));
+        // At twice the fixed rate, a press in a frame with no fixed step still jumps.
         Input.Press(KeyCode.UpArrow);
-        Scenes.Run(1);
+        EngineLoop.Frame(0.01f);
+        EngineLoop.Frame(0.01f);
         Assert.Equal(10f, m_body.velocity.y);
         Assert.True(m_chicken.m_jumping.isPlaying);
         // In the air now.

@@ -67,9 +67,10 @@ public class MenuTests : EngineTest
         Assert.InRange(Time.time - loaded, 2.9f, 3.2f);
         load.LoadScene("MainMenu", true);
         Assert.True(load.LoadingScreen.activeSelf);
-        Scenes.Run(5);
-        Assert.Equal("MainMenu", Scene);
+        // With no wait, the screen still stays until the scene is in.
+        Scenes.RunUntil(() => !load.LoadingScreen.activeSelf, 10);
         Assert.False(load.LoadingScreen.activeSelf);
+        Assert.Equal("MainMenu", Scene);
     }
 
     [Fact]

@@ -111,11 +111,17 @@ public class WorldTests : EngineTest
         Scenes.Contact(chicken, obstacle.gameObject, "OnCollisionEnter2D");
         Assert.True(obstacle.movingObstacleAnimation.isPlaying);
         Assert.Same(obstacle.transform, chicken.transform.parent);
-        obstacle.transform.position += new Vector3(1, 0, 0);
-        Assert.Equal(1f, chicken.transform.position.x);
+        obstacle.transform.position += new Vector3(0.1f, 0, 0);
+        Assert.Equal(0.1f, chicken.transform.position.x, 4);
+        // Touching the ground as well while riding does not lose the platform's last place.
+        Scenes.Contact(chicken, Named("Ground"), "OnCollisionStay2D");
+        Scenes.Contact(chicken, obstacle.gameObject, "OnCollisionStay2D");
         Scenes.Contact(chicken, obstacle.gameObject, "OnCollisionExit2D");
         Assert.Null(chicken.transform.parent);
-        Assert.Equal(1f, chicken.transform.position.x);
+        Assert.Equal(0.1f, chicken.transform.position.x, 4);
+        // Leaving keeps the platform's speed: 0.1 in a 0.02 s step.
+        Vector2 velocity = chicken.GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal((5f, 0f), ((float)System.Math.Round(velocity.x, 3), velocity.y));
     }
 
     [Fact]
@@ -144,26 +150,35 @@ public class WorldTests : EngineTest
         Assert.True(cam.isLerping);
         Scenes.Run(5);
         Assert.Equal((5f, 3f, 5f), (cam.m_CameraXOffest, cam.m_CameraYOffest, cam.m_CameraOrthophagicSize));
+        // Leaving while it still eases in takes it back too.
+        Scenes.Contact(zone.gameObject, Named("Chicken"), "OnTriggerEnter2D");
+        Scenes.Run(5);
+        Scenes.Contact(zone.gameObject, Named("Chicken"), "OnTriggerExit2D");
+        Scenes.Run(30);
+        Assert.Equal((5f, 3f, 5f), (cam.m_CameraXOffest, cam.m_CameraYOffest, cam.m_CameraOrthophagicSize));
         cam.SetCameraProperties(1, 2, 7);
         Assert.Equal(7f, camera.orthographicSize);
         Assert.Equal((1f, 2f), (cam.m_CameraXOffest, cam.m_CameraYOffest));
     }
 
     [Fact]
-    public void ParallaxLayersMoveWithTheCamera()
+    public void ParallaxLayersBehindFollowTheCameraAndLayersInFrontMoveAgainstIt()
     {
         Open("Lv1_Alpha");
-        Transform layer = new GameObject("Layer").transform;
-        layer.position = new Vector3(0, 0, -2);
+        Transform front = new GameObject("Front").transform;
+        front.position = new Vector3(0, 0, -2);
+        Transform behind = new GameObject("Behind").transform;
+        behind.position = new Vector3(0, 0, 0.5f);
         Parallaxing parallax = new GameObject("Parallax").AddComponent<Parallaxing>();
-        parallax.backgrounds = new[] { layer };
+        parallax.backgrounds = new[] { front, behind };
         parallax.smoothing = 50;
         Scenes.Run(1);
         Transform cam = Find<CameraController>().transform;
-        float camX = cam.position.x, layerX = layer.position.x;
+        float camX = cam.position.x, frontX = front.position.x, behindX = behind.position.x;
         cam.position += new Vector3(1, 0, 0);
         Scenes.Run(1);
-        Assert.Equal((cam.position.x - camX) * 2, layer.position.x - layerX, 4);
+        Assert.Equal((cam.position.x - camX) * -2, front.position.x - frontX, 4);
+        Assert.Equal((cam.position.x - camX) * 0.5f, behind.position.x - behindX, 4);
     }
 
     [Fact]
@@ -205,13 +220,13 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void TouchIsFinishedOrOnlyWhenEndedOrCanceled()
+    public void TouchIsFinishedOnlyWhenEndedOrCanceled()
     {
         foreach (TouchPhase phase in System.Enum.GetValues<TouchPhase>())
         {
             Touch touch = new Touch { phase = phase };
             Assert.Equal(phase == TouchPhase.Ended || phase == TouchPhase.Canceled, touch.IsFinishedOr());
-            Assert.False(touch.IsFinishedAnd());
+            Assert.Equal(phase == TouchPhase.Ended || phase == TouchPhase.Canceled, touch.IsFinishedAnd());
         }
     }
 }

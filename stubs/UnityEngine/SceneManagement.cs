@@ -33,7 +33,12 @@ namespace UnityEngine.SceneManagement
         // The switch happens at the end of the frame.
         public static void LoadScene(string sceneName)
         {
-            LoadSceneAsync(sceneName);
+            int index = s_buildList.IndexOf(sceneName);
+            if (index < 0)
+            {
+                throw new System.ArgumentException("Scene '" + sceneName + "' is not in the build list");
+            }
+            LoadScene(index);
         }
 
         public static void LoadScene(int sceneBuildIndex)
@@ -43,12 +48,8 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            int index = s_buildList.IndexOf(sceneName);
-            if (index < 0)
-            {
-                throw new System.ArgumentException("Scene '" + sceneName + "' is not in the build list");
-            }
-            LoadScene(index);
+            LoadScene(sceneName);
+            s_pending.m_step = 0.3f;
             return s_pending;
         }
 
