@@ -12,7 +12,7 @@ public static class TouchExtensions
     }
         public static bool IsFinishedAnd(this Touch touch)
     {
-        // True for Ended or Canceled.
-        return touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended;
+        // The same test as IsFinishedOr.
+        return touch.IsFinishedOr();
     }
 }
