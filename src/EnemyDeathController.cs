@@ -12,7 +12,7 @@ public class EnemyDeathController : MonoBehaviour
     void Start()
     {
         m_parentRobotRB = GetComponentInParent<Rigidbody2D>();
-        m_spawnLocation = (Vector2)transform.parent.position;
+        m_spawnLocation = transform.parent.position;
     }
 
     public void Respawn()
