@@ -21,7 +21,7 @@ public class SliderController : MonoBehaviour
         // Uses the first Slider found, so the movement slider should be the only one in the scene.
         m_chickenMovement = FindObjectOfType<Slider>();
         // Setting the value to the halfway point of max and min value of the slider
-        m_chickenMovement.value = 5.0f;
+        m_chickenMovement.value = m_initialValue;
         m_chickenMovement.minValue = 0;
         m_chickenMovement.maxValue = 10.0f;
         Debug.Log(m_chickenMovement.value);
@@ -51,7 +51,7 @@ public class SliderController : MonoBehaviour
     void Update() {
         if (!m_isSet) {
             // Recentred once more on the first Update, after every Awake has run.
-            SetValue(5);
+            SetValue(m_initialValue);
             m_isSet = true;
         }
 
@@ -72,6 +72,6 @@ public class SliderController : MonoBehaviour
 
     public void NotPressed() {
         // Recentring inside the dead zone makes the next Update stop the chicken.
-        m_chickenMovement.value = 5;
+        m_chickenMovement.value = m_initialValue;
     }
 }
