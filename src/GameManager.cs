@@ -68,9 +68,9 @@ public class gameManager : MonoBehaviour
     /// <summary>
     /// Loads by build index, not by name.
     /// </summary>
-    public void LoadScene(int stack)
+    public void LoadScene(int buildIndex)
     {
-        SceneManager.LoadScene(stack);
+        SceneManager.LoadScene(buildIndex);
     }
 
     /// <summary>
